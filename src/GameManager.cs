@@ -1,7 +1,18 @@
 using UnityEngine;
 using RacingGameKit;
+using VELVADOR;
 
 public class GameManager : MonoBehaviour {
+
+    private static GameManager instance;
+    private const string PREMIUMPREFIX = "PREMIUMPREFIX";
+
+    // Static, so the flag set in the menu is still there in the race scene.
+    public static bool QuickRaceStarted;
+
+    public string MainMenuScene = "MainMenu";
+    public string GarageScene = "Garage";
+    public string LoadingScene = "Loading";
 
     private bool canUpdate;
     public Race_Manager RaceManager;
@@ -19,9 +30,39 @@ public class GameManager : MonoBehaviour {
             return score;
         }
     }
+    public bool PremiumAccount {
+        get {
+            return PlayerPrefs.GetInt(PREMIUMPREFIX) == 1;
+        }
+        set {
+            PlayerPrefs.SetInt(PREMIUMPREFIX, value ? 1 : 0);
+        }
+    }
+
     private void Awake()
     {
-        
+        instance = this;
+    }
+
+    public static GameManager GetInstance() {
+        return instance;
+    }
+
+    /// <summary>
+    /// Goes through the loading scene, which loads the level; a level that loads itself again is a restart.
+    /// </summary>
+    public void LoadLevel(string level) {
+        StaticLoader.RestartLevel = level == Application.loadedLevelName;
+        StaticLoader.RequestLoading(level);
+        Application.LoadLevel(LoadingScene);
+    }
+
+    public void ReturnToGarage() {
+        Application.LoadLevel(GarageScene);
+    }
+
+    public void ReturnToMainMenu() {
+        Application.LoadLevel(MainMenuScene);
     }
 
     // Use this for initialization

@@ -49,6 +49,11 @@ namespace VELVADOR
 			}
 		}
 		
+		private void Start()
+		{
+			Instantiation();
+		}
+		
 		public void Instantiation ()
 		{				
 			for (int i = 0; i < Config.Levels.Length; i++)
@@ -146,7 +151,7 @@ namespace VELVADOR
 		
 		public void PlayLevel ()
 		{
-			GameManager.LoadLevel(currentLevel.LevelLoadName);
+			GameManager.LoadLevel(GetCurrentLevel().LevelLoadName);
 		}
 		
 		public void LoadNextLevel ()

@@ -16,10 +16,10 @@ namespace VELVADOR
 
         void Start()
         {
-            // Destroy takes effect at frame end, so the ad below still initialises and loads in
-            // this call.
+            // Destroy takes effect at frame end, so a premium player's start stops here.
             if ( PlayerPrefs.GetInt("PREMIUMPREFIX") == 1 ) {
                 Destroy(gameObject);
+                return;
             }
             if ( Amazon ) {
                 AdmobAd.Instance().Init(InterstitialID_Amazon);

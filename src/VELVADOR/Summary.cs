@@ -106,14 +106,14 @@ namespace VELVADOR
         IEnumerator StartPickups()
         {
             yield return new WaitForSeconds(UpdateTime);
-            PickupsTextUpdate.SetParametersAndStart(45, 1000);
+            PickupsTextUpdate.SetParametersAndStart(pickupsCounter, pickupsScore);
             StopCoroutine(StartPickups());
         }
 
         IEnumerator StartUsedCars()
         {
             yield return new WaitForSeconds(UpdateTime);
-            UsedCarsTextUpdate.SetParametersAndStart(2, 1000);
+            UsedCarsTextUpdate.SetParametersAndStart(usedCarBonus, usedCarBonusScore);
             StopCoroutine(StartUsedCars());
         }
 

@@ -85,7 +85,7 @@ namespace VELVADOR
 			for (int i = 0; i < PurchaseItems.Length; i++)
 			{
 				// Check for matching IDs!
-				if (PurchaseItems[i].ID == e.PurchasedItem.name)
+				if (PurchaseItems[i].ID == e.PurchasedItem.Id)
 				{
 					if (PurchaseItems[i].AdBuyout == true)
 					{

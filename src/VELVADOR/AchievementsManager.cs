@@ -1,0 +1,47 @@
+using UnityEngine;
+
+namespace VELVADOR
+{
+	/// <summary>
+	/// Unlocks the achievements of AchievementsManagerConfig, saves them per level and tells the handlers.
+	/// </summary>
+	public class AchievementsManager : MonoBehaviour
+	{
+		private readonly string CONFIGPREFIX = "AchievementsManagerConfig";
+		private AchievementsManagerConfig Config;
+		
+		public delegate void AchievementUnlocked (string id);
+		public static event AchievementUnlocked OnUnlocked;
+		
+		public AchievementConfig[] Achievements
+		{
+			get { return Config.GetAllAchievements(); }
+		}
+		
+		private void Awake()
+		{
+			if (Config == null)
+				Config = (AchievementsManagerConfig)Resources.Load(CONFIGPREFIX);
+			
+			Config.Instantiation();
+		}
+		
+		public void Unlock (string title, string level)
+		{
+			AchievementConfig achievement = Config.GetAchievement(title);
+			
+			// An achievement already unlocked in this run takes no further step, so a second win doesn't
+			// step past the last one.
+			if (!achievement.Unlocked)
+				achievement.UnlockStep();
+			
+			if (achievement.Unlocked)
+			{
+				achievement.Save(level);
+				
+				if (OnUnlocked != null)
+					OnUnlocked(title);
+			}
+		}
+	}
+}

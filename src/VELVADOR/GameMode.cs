@@ -1,0 +1,11 @@
+namespace VELVADOR
+{
+    public enum GameMode
+    {
+        SPRINT,
+        TIMEATTACK,
+        KNOCKOUT,
+        SPEEDTRAP,
+        QUICKRACE
+    }
+}

@@ -1,0 +1,8 @@
+namespace VELVADOR
+{
+    public enum RaceDirection
+    {
+        NORMAL,
+        REVERSE
+    }
+}
