@@ -80,7 +80,7 @@ public class TrafficCarBehaviour : MonoBehaviour
             this.transform.rotation = Quaternion.Slerp(this.transform.rotation, desiredRot, Time.deltaTime);
             // Speed is re-rolled every frame, between driveSpeed and driveSpeed +
             // driveSpeedOffset. For example, 4 and 2 give 4 to 6 units per second.
-            this.transform.Translate(direction.normalized * Random.Range(driveSpeed, driveSpeed + driveSpeedOffset) * Time.deltaTime);
+            this.transform.Translate(direction.normalized * Random.Range(driveSpeed, driveSpeed + driveSpeedOffset) * Time.deltaTime, Space.World);
         }
     }
 

@@ -44,6 +44,8 @@ namespace UnityEngine
         // Forgets every object, scene, saved preference, loaded resource and clock.
         public static void Reset()
         {
+            foreach (GameObject go in objects.Where(o => o.parentObject == null).ToList())
+                DestroyNow(go);
             objects.Clear();
             scenes.Clear();
             doomed.Clear();
