@@ -112,8 +112,9 @@ public class RaceScene : EngineTest
             checkPoints.AddComponent<CheckPointManager>();
             for (int i = 0; i < 2; i++)
             {
-                Make<CheckPointBehaviour>("CheckPoint" + i, checkPoints.transform).Id = i;
-                checkPoints.GetComponentsInChildren<CheckPointBehaviour>()[i].gameObject.AddComponent<Collider>();
+                CheckPointBehaviour checkPoint = Make<CheckPointBehaviour>("CheckPoint" + i, checkPoints.transform);
+                checkPoint.Id = i;
+                checkPoint.gameObject.AddComponent<Collider>();
             }
             race = Make<Race_Manager>();
             race.CheckPoints = checkPoints;
