@@ -95,9 +95,13 @@ public class MenuTests : EngineTest
     [Fact]
     public void ModesCycleBothWaysAndTheDirectionToggles()
     {
-        MainMenu();
         RaceInformationConfig config = (RaceInformationConfig)Resources.Load("RaceInformationConfig");
+        config.Mode = GameMode.TIMEATTACK;
+        MainMenu();
         levels.NextGameMode();
+        Assert.Equal(GameMode.SPEEDTRAP, config.Mode);
+        MainMenu();
+        levels.PrevGameMode();
         Assert.Equal(GameMode.TIMEATTACK, config.Mode);
         levels.NextGameMode();
         levels.NextGameMode();

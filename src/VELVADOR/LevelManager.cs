@@ -33,20 +33,6 @@ namespace VELVADOR
 			
 			// Always on the begin of the game, unlock FIRST level!
 			Config.Levels[0].LevelUnlocked = true;
-		
-			// Save the first game mode, these ifs make sure that Prev- and NextGameMode works well!
-			switch (mode)
-			{
-				case GameMode.SPRINT:
-					curGameMode = 0;
-					break;
-				case GameMode.TIMEATTACK:
-					curGameMode = 1;
-					break;
-				case GameMode.SPEEDTRAP:
-					curGameMode = 2;
-					break;
-			}
 		}
 		
 		private void Start()
@@ -62,6 +48,19 @@ namespace VELVADOR
 			}
 			
 			mode = GetRaceMode();
+			// Save the first game mode, these ifs make sure that Prev- and NextGameMode works well!
+			switch (mode)
+			{
+				case GameMode.SPRINT:
+					curGameMode = 0;
+					break;
+				case GameMode.TIMEATTACK:
+					curGameMode = 1;
+					break;
+				case GameMode.SPEEDTRAP:
+					curGameMode = 2;
+					break;
+			}
 			
 			maxLevels = Config.Levels.Length - 1;
 			maxModes = 2;
