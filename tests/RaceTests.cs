@@ -35,7 +35,22 @@ public class RaceTests : RaceScene
         SummaryInformationConfig summary = pusher.SummaryInformationManager.GetConfig();
         Assert.Equal(70f, summary.PlayerBestTime);
         Assert.Equal(2030, summary.FinalScore);
+        Assert.Equal(2000, summary.RaceTimeScore);
+        Assert.Equal(30, summary.RaceTimeBonus);
         Assert.True(levels.GetLockedState(1));
+
+        // A lost race on the next level shows none of the first race's achievements; a third race unlocks again.
+        levels.NextLevel();
+        BuildRace("TrackB");
+        Host.Seconds(1.2f);
+        Finish(2, 100f);
+        Assert.DoesNotContain(summary.Achievements, a => a.Unlocked);
+        Assert.Equal(-15, summary.RaceTimeBonus);
+        BuildRace("TrackB");
+        Host.Seconds(1.2f);
+        Finish(1, 70f);
+        Assert.Equal(1, PlayerPrefs.GetInt("WinTheRace_City"));
+        Assert.Equal(2075, summary.FinalScore);
     }
 
     [Fact]
@@ -45,13 +60,16 @@ public class RaceTests : RaceScene
         ((RaceInformationConfig)Resources.Load("RaceInformationConfig")).Mode = GameMode.TIMEATTACK;
         CarManagerConfig cars = SetCarPrefabs();
         cars.CarForQuickRace = cars.Cars[1];
+        LevelManagerConfig config = (LevelManagerConfig)Resources.Load("LevelManagerConfig");
+        config.QuickRaceLevel = config.Levels[2];
         GameManager.QuickRaceStarted = true;
-        BuildRace();
+        BuildRace("TrackC");
         Assert.Equal("Vador", race.HumanRacerPrefab.name);
         Assert.False(GameManager.QuickRaceStarted);
         Host.Seconds(1.2f);
         Assert.False(race.GameAudioComponent.MuteAllSounds);
         Assert.Equal(RaceTypeEnum.TimeAttack, race.RaceType);
+        Assert.Equal("Mountain", ui.TrackName);
 
         Car.rigidbody.velocity = new Vector3(0f, 0f, 30f);
         Pickup pickup = pickupCanvas.GetComponentsInChildren<Pickup>().First(p => p.PickupType == "Pickup_Score");
@@ -62,7 +80,8 @@ public class RaceTests : RaceScene
 
         AchievementConfig[] unlocked = pusher.AchievementsManager.Achievements.Where(a => a.Unlocked).ToArray();
         Assert.Equal(new[] { "CollectScore", "CheckPointsDevil" }, unlocked.Select(a => a.Title));
-        Assert.Equal(500 + 2000 - 60, score.CurrentScore);
+        Assert.Equal(500 + 2000 + 30, score.CurrentScore);
+        Assert.Equal(1, PlayerPrefs.GetInt("CollectScore_Mountain"));
         Assert.False(levels.GetLockedState(1));
     }
 

@@ -65,6 +65,8 @@ public class SummaryTests : EngineTest
         SummaryInformationConfig config = (SummaryInformationConfig)Resources.Load("SummaryInformationConfig");
         config.Achievements = new[] { Achievement(true), Achievement(false), Achievement(true) };
         config.PlayerBestTime = 75.4f;
+        config.RaceTimeScore = 2000;
+        config.RaceTimeBonus = 58;
         config.ScorePickupsAmount = 3;
         config.ScoreForPickups = 500;
         SummaryScene(0);
@@ -74,16 +76,24 @@ public class SummaryTests : EngineTest
 
         Host.Seconds(12f);
         Assert.Equal(" 2 x 1000", summary.AchievementsTextUpdate.ScoreText.text);
-        Assert.Equal(" 01.15: 2000 + 53", summary.RaceTimeTextUpdate.ScoreText.text);
+        Assert.Equal(" 01.15: 2000 + 58", summary.RaceTimeTextUpdate.ScoreText.text);
         Assert.Equal(" 3 x 1000", summary.UsedCarsTextUpdate.ScoreText.text);
         Assert.Equal(" 3 x 500", summary.PickupsTextUpdate.ScoreText.text);
         Assert.Equal(" 4 / 1", summary.StarsTextUpdate.ScoreText.text);
-        Assert.Equal(" " + (2000 + 1947 + 3000 + 1500), total.ScoreText.text);
+        Assert.Equal(" " + (2000 + 2058 + 3000 + 1500), total.ScoreText.text);
         Assert.Equal(4, summary.StarManager.Stars);
         Assert.True(summary.PlayButton.enabled);
         summary.PlayNextlevel();
         Host.Frames(2);
         Assert.Equal("TrackB", Application.loadedLevelName);
+
+        // A race slower than the level's time: the bonus is taken off.
+        config.PlayerBestTime = 130f;
+        config.RaceTimeBonus = -60;
+        SummaryScene(0);
+        Host.Seconds(12f);
+        Assert.Equal(" 02.10: 2000 - 60", summary.RaceTimeTextUpdate.ScoreText.text);
+        Assert.Equal(" " + (2000 + 1940 + 3000 + 1500), total.ScoreText.text);
     }
 
     [Fact]

@@ -53,13 +53,14 @@ namespace VELVADOR
                 Steps = 1;
             }
             stepsUnlocked = new bool[Steps];
+            internalCounter = 0;
         }
 
         [ContextMenu("UnlockStep")]
         public void UnlockStep()
         {
-            // Throws once more calls are made than there are steps, because the index grows past
-            // the array.
+            // Each call unlocks the next step; one call more than there are steps throws, until
+            // Instantiation starts the counter again.
             stepsUnlocked[internalCounter] = true;
 
             if (!unlocked)

@@ -24,13 +24,17 @@ namespace VELVADOR
 				Config = (AchievementsManagerConfig)Resources.Load(CONFIGPREFIX);
 			
 			Config.Instantiation();
+			
+			// Each race starts with no achievement unlocked.
+			for (int i = 0; i < Config.Achievements.Length; i++)
+				Config.Achievements[i].Reset();
 		}
 		
 		public void Unlock (string title, string level)
 		{
 			AchievementConfig achievement = Config.GetAchievement(title);
 			
-			// An achievement already unlocked in this run takes no further step, so a second win doesn't
+			// An achievement already unlocked in this race takes no further step, so a second win doesn't
 			// step past the last one.
 			if (!achievement.Unlocked)
 				achievement.UnlockStep();

@@ -51,10 +51,12 @@ namespace VELVADOR
             // garage selection.
             if ( GameManager.QuickRaceStarted ) {
                 SelectedCar = CarManager.GetCarForQuickRace().PlayerPrefab;
+                curLevel = LevelManager.GetLevelForQuickRace();
                 GameManager.QuickRaceStarted = false;
             } else {
                 Debug.Log("SelectedCar: " + CarManager.CurrentSelectedCar.CarName);
                 SelectedCar = CarManager.CurrentSelectedCar.PlayerPrefab;
+                curLevel = LevelManager.GetCurrentLevel();
             }
             RaceManager.HumanRacerPrefab = SelectedCar;
             RaceCamera.target = SelectedCar.transform;
@@ -88,7 +90,6 @@ namespace VELVADOR
                 // Nitro stays off until the race actually starts; Update turns it back on.
                 btn.CarNitro.NitroEnable = false;
                 btn.NitroEnabled = false;
-                curLevel = LevelManager.GetCurrentLevel();
                 UI.TrackName = curLevel.LevelName;
                 AdjustRaceInformation();
                 CheckPointManager.SetPlayerRB(player.rigidbody);
@@ -231,7 +232,9 @@ namespace VELVADOR
                 Debug.Log(AchievementsManager.Achievements[i].name + " Unlocked?: " + AchievementsManager.Achievements[i].Unlocked);
             }
             // Must run before SetScore below, so the time bonus is included in CurrentScore.
+            int scoreBeforeRaceTime = ScoreManager.CurrentScore;
             ScoreManager.AddScoreForRaceTime(playerDetail.RacerBestTime, curLevel.BestRaceTime);
+            SummaryInformationManager.SetRaceTimeScore(ScoreManager.ScoreToGetForRaceTime, ScoreManager.CurrentScore - scoreBeforeRaceTime - ScoreManager.ScoreToGetForRaceTime);
             SummaryInformationManager.SetAchievements(AchievementsManager.Achievements);
             SummaryInformationManager.SetPlayerDetails(playerDetail.RacerStanding, playerDetail.RacerHighestSpeed, playerDetail.RacerBestTime);
             SummaryInformationManager.SetScore(ScoreManager.CurrentScore, ScoreManager.AmountScorePickups, CarManager.CurrentSelectedCar.UsedCarBonus, PickupManager.ScoreToAdd);

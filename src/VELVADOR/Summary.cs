@@ -71,6 +71,8 @@ namespace VELVADOR
 
             // Fractional seconds are dropped for the time display.
             raceTime = (int)Config.PlayerBestTime;
+            raceTimeScore = Config.RaceTimeScore;
+            raceTimeCounter = Config.RaceTimeBonus;
 
             usedCarBonus = CarManager.CurrentSelectedCar.UsedCarBonus;
             usedCarBonusScore = CarManager.GetUsedCarBonusScore();
@@ -98,8 +100,7 @@ namespace VELVADOR
         IEnumerator StartTime()
         {
             yield return new WaitForSeconds(UpdateTime);
-            // Fixed values: 53 is the added amount and 2000 the base time score.
-            RaceTimeTextUpdate.SetParametersAndStart(53, 2000, raceTime, true);
+            RaceTimeTextUpdate.SetParametersAndStart(System.Math.Abs(raceTimeCounter), raceTimeScore, raceTime, raceTimeCounter >= 0);
             StopCoroutine(StartTime());
         }
 

@@ -123,6 +123,40 @@ namespace VELVADOR
             }
         }
 
+        private int raceTimeScore;
+
+        /// <summary>
+        /// Base score for the race time
+        /// </summary>
+        public int RaceTimeScore
+        {
+            get
+            {
+                return raceTimeScore;
+            }
+            set
+            {
+                raceTimeScore = value;
+            }
+        }
+
+        private int raceTimeBonus;
+
+        /// <summary>
+        /// Added to the base score for the race time; below zero when slower than the level's time
+        /// </summary>
+        public int RaceTimeBonus
+        {
+            get
+            {
+                return raceTimeBonus;
+            }
+            set
+            {
+                raceTimeBonus = value;
+            }
+        }
+
         private AchievementConfig[] achievements;
 
         /// <summary>
@@ -155,6 +189,8 @@ namespace VELVADOR
             usedCarBonus = 0;
             averageSpeed = 0;
             scoreForPickups = 0;
+            raceTimeScore = 0;
+            raceTimeBonus = 0;
             achievements = null;
         }
     }

@@ -44,6 +44,12 @@ namespace VELVADOR
 			Config.ScoreForPickups = scoreForPickups;
 		}
 		
+		public void SetRaceTimeScore (int raceTimeScore, int raceTimeBonus)
+		{
+			Config.RaceTimeScore = raceTimeScore;
+			Config.RaceTimeBonus = raceTimeBonus;
+		}
+		
 		public SummaryInformationConfig GetConfig ()
 		{
 			return Config;

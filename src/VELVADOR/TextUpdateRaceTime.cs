@@ -53,8 +53,7 @@ namespace VELVADOR
                 }
                 yield return null;
             }
-            // Always base minus counter, whatever add shows: 2000 and 53 give 1947.
-            tempScore = scoreToAdd - counter;
+            tempScore = add ? scoreToAdd + counter : scoreToAdd - counter;
             TotalScoreUpdate.AddScore( tempScore );
         }
 
