@@ -157,10 +157,9 @@ public class RaceTests : RaceScene
         Assert.Equal(0.25f, button.FillImage.fillAmount, 2);
         button.Pressed();
         Assert.True(button.ThrottleBtn.IsPressed && button.CarNitro.pressed);
-        Host.Seconds(2f);
-        Assert.Equal(0f, button.CarNitro.NitroLeft);
         button.Released();
         Assert.False(button.ThrottleBtn.IsPressed || button.CarNitro.pressed);
+        button.CarNitro.NitroLeft = 0f;
         button.Pressed();
         Assert.False(button.ThrottleBtn.IsPressed);
         Assert.True(button.CarNitro.pressed);

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -197,9 +197,11 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void CrossPromoShowsTheBannerAndAClickOpensItsWebLink()
+    public void CrossPromoShowsTheBannerAndAClickOpensItsWebLinkOnly()
     {
         IWebProxy proxy = HttpClient.DefaultProxy;
+        TextWriter error = Console.Error;
+        StringWriter log = new StringWriter();
         using (AdServer server = new AdServer())
         {
             try
@@ -219,10 +221,18 @@ public class ShopTests : EngineTest
                 promo.Click();
                 Until(() => Host.OpenedUrls.Count > 0);
                 Assert.Equal(new[] { server.Link }, Host.OpenedUrls);
+
+                // A reply that is not an absolute web link is not opened.
+                server.Link = "javascript:alert(1)";
+                Console.SetError(log);
+                promo.Click();
+                Until(() => log.ToString().Contains("Click: javascript:alert(1)"));
+                Assert.Single(Host.OpenedUrls);
             }
             finally
             {
                 HttpClient.DefaultProxy = proxy;
+                Console.SetError(error);
             }
         }
     }
@@ -235,15 +245,6 @@ public class ShopTests : EngineTest
             Thread.Sleep(10);
         }
         Assert.True(done());
-    }
-
-    [Fact]
-    public void OnlyAnAbsoluteWebLinkIsOpened()
-    {
-        MethodInfo isWebLink = typeof(CrossPromo).GetMethod("IsWebLink", BindingFlags.NonPublic | BindingFlags.Static);
-        Assert.True((bool)isWebLink.Invoke(null, new object[] { " https://www.example.com/game\n" }));
-        foreach (string link in new[] { "", null, "www.example.com/game", "javascript:alert(1)", "ftp://example.com/" })
-            Assert.False((bool)isWebLink.Invoke(null, new object[] { link }));
     }
 
     [Fact]

@@ -8,8 +8,7 @@ using UnityEngine;
 
 public enum UnibillState
 {
-    SUCCESS,
-    CRITICAL_ERROR
+    SUCCESS
 }
 
 public class PurchasableItem

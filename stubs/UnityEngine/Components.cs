@@ -107,11 +107,6 @@ namespace UnityEngine
             get { return request.IsCompleted; }
         }
 
-        public string error
-        {
-            get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; }
-        }
-
         public byte[] bytes
         {
             get { return request.Status == TaskStatus.RanToCompletion ? request.Result : new byte[0]; }

@@ -152,7 +152,6 @@ namespace UnityEngine
         }
 
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
     }
 
@@ -161,11 +160,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
+        public string tag { get { return gameObject.tag; } }
 
         public override string name
         {
@@ -247,7 +242,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return gameObject.parentObject == null ? null : gameObject.parentObject.transform; }
-            set { SetParent(value); }
         }
 
         public void SetParent(Transform newParent)
