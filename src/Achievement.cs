@@ -94,7 +94,7 @@ public class Achievement
     public void UnlockStep()
     {
         stepsUnlocked[internalCounter] = true;
-        if (!unlocked)
+        if (!Unlocked)
             internalCounter++;
     }
 

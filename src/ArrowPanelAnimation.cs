@@ -29,9 +29,9 @@ public class ArrowPanelAnimation : MonoBehaviour
         // play Animation
         if (StartAnimation)
         {
-            // Derived from total elapsed time rather than accumulated, e.g. speed 0.5 at 4 s gives
-            // 2, or -2 toward the left.
-            offset = Time.time * AnimationSpeed; // scale time by the animation-speed
+            // Derived from total elapsed time and kept below 10, e.g. speed 0.5 at 24 s gives 2, or
+            // -2 toward the left.
+            offset = Time.time * AnimationSpeed % 10; // scale time by the animation-speed
             if (ToLeft) // direction to Left
                 offset *= -1; // multiply offset by -1; => axis-direction is backwards
             // set Texture

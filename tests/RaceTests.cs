@@ -115,6 +115,7 @@ public class RaceTests : RaceScene
         Host.Contact(scorePickup.GetComponent<Collider>(), rivalBody);
         Assert.Equal(0, score.CurrentScore);
         Host.Contact(scorePickup.GetComponent<Collider>(), Body);
+        Host.Contact(scorePickup.GetComponent<Collider>(), Body);
         Host.Contact(nitroPickup.GetComponent<Collider>(), Body);
         Assert.Equal("Score: 500", score.ScoreText.text);
         Assert.Equal("Picked up Nitro!", messages.MessageText.text);

@@ -151,12 +151,22 @@ public class SummaryTests : EngineTest
         Assert.False(config.Unlocked);
         config.UnlockStep(3);
         Assert.True(config.Unlocked);
+        config.Reset();
+        Assert.False(config.Unlocked);
+        for (int i = 0; i < 4; i++)
+            config.UnlockStep();
+        Assert.True(config.Unlocked);
 
         global::Achievement achievement = new global::Achievement { Steps = 0 };
         achievement.Instantiation();
         achievement.UnlockStep(2);
         Assert.False(achievement.Unlocked);
         achievement.UnlockStep(1);
+        Assert.True(achievement.Unlocked);
+        achievement = new global::Achievement { Steps = 1 };
+        achievement.Instantiation();
+        achievement.UnlockStep();
+        achievement.UnlockStep();
         Assert.True(achievement.Unlocked);
     }
 

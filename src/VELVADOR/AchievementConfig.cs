@@ -59,11 +59,10 @@ namespace VELVADOR
         [ContextMenu("UnlockStep")]
         public void UnlockStep()
         {
-            // Each call unlocks the next step; one call more than there are steps throws, until
-            // Instantiation starts the counter again.
+            // Each call unlocks the next step; once all are unlocked, the counter stays on the last.
             stepsUnlocked[internalCounter] = true;
 
-            if (!unlocked)
+            if (!Unlocked)
                 internalCounter++;
         }
 
@@ -94,6 +93,7 @@ namespace VELVADOR
         public void Reset()
         {
             unlocked = false;
+            Instantiation();
         }
     }
 }

@@ -22,9 +22,8 @@ namespace VELVADOR
         {
             Debug.Log("Checkpoint: " + name + " entered!");
 
-            // Checks the tag two levels above the collider, so the collider must have a parent and
-            // a grandparent, or this throws.
-            if (other.transform.parent.parent.tag.Contains("Player"))
+            // Checks the tag two levels above the collider; a collider without a grandparent is not the player's.
+            if (other.transform.parent != null && other.transform.parent.parent != null && other.transform.parent.parent.tag.Contains("Player"))
             {
                 Manager.PassedCheckpoint(Id);
             }

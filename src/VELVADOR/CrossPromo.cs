@@ -78,6 +78,9 @@ namespace VELVADOR
 
             //Seperates the id
             var arr = www.text.Split(new string[] { "-vg-" }, System.StringSplitOptions.None);
+            // A reply without both fields, such as a failed request, leaves the banner hidden.
+            if (arr.Length < 3)
+                yield break;
             //Get the banner url
             bannerUrl = arr[1].ToString();
 

@@ -163,6 +163,7 @@ namespace VELVADOR
 		public void ShowMessage (string mssg)
 		{
 			MessageText.text = mssg;
+			StopAnimations();
 			StartCoroutine(Animate());
 		}
 		

@@ -53,11 +53,12 @@ namespace VELVADOR
 		private void OnTriggerEnter (Collider other)
 		{
 			// Check if we've been caught by the player
-			if (other.transform.parent.parent.tag.Contains("Player"))
+			if (other.transform.parent != null && other.transform.parent.parent != null && other.transform.parent.parent.tag.Contains("Player"))
 			{
 				this.HandlePickup();
 				this.image.enabled = false;
 				this.isEnabled = false;
+				GetComponent<Collider>().enabled = false;
 			}
 		}
 		

@@ -78,7 +78,7 @@ namespace VELVADOR
 		public void Dismiss()
 		{
 			BlurObject.SetActive (false);
-			// Scale-out reuses startTime from the scale-in, so its fraction starts already large.
+			startTime = Time.time;
 			animateOut = true;
 		}
 

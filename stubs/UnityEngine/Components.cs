@@ -24,6 +24,7 @@ namespace UnityEngine
 
     public class Collider : Component
     {
+        public bool enabled = true;
     }
 
     public class Camera : Behaviour

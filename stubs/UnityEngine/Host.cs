@@ -157,9 +157,11 @@ namespace UnityEngine
             }
         }
 
-        // Delivers a trigger contact between two colliders, to the behaviours on both sides.
+        // Delivers a trigger contact between two enabled colliders, to the behaviours on both sides.
         public static void Contact(Collider a, Collider b, bool enter = true)
         {
+            if (!a.enabled || !b.enabled)
+                return;
             string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
             foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToList())
                 Send(m, message, b);
