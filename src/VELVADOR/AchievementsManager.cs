@@ -34,10 +34,7 @@ namespace VELVADOR
 		{
 			AchievementConfig achievement = Config.GetAchievement(title);
 			
-			// An achievement already unlocked in this race takes no further step, so a second win doesn't
-			// step past the last one.
-			if (!achievement.Unlocked)
-				achievement.UnlockStep();
+			achievement.UnlockStep();
 			
 			if (achievement.Unlocked)
 			{
