@@ -13,7 +13,7 @@ namespace VELVADOR
         const string firstPartLink = "http://ads.promo.example/md.request.php?s=";
         const string secondPartLink = "&o=YOUR_PUBLISHER_ID&rt=android_app&u=Mozilla&o2=null&t=0&connection_type=null&listads=&c.mraid=1&sdk=banner&u_wv=MozillaAndroid";
 
-        const string url = "http://ads.promo.example/md.request.php?s=YOUR_BANNER_ID&o=YOUR_PUBLISHER_ID&rt=android_app&u=Mozilla&o2=null&t=0&connection_type=null&listads=&c.mraid=1&sdk=banner&u_wv=MozillaAndroid";
+        const string url = firstPartLink + bannerId + secondPartLink;
 
         string bannerUrl;
         Texture2D bannerImg;
