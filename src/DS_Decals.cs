@@ -12,7 +12,6 @@ public class DS_Decals : Decals
 	/// </summary>
 	protected override DecalsMeshRenderer AddDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
 	{
-		DecalsMeshRenderer newDecalsMeshRenderer = a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
-        return newDecalsMeshRenderer;
+		return a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
 	}
 }

@@ -12,7 +12,6 @@ public class DS_SkinnedDecals : SkinnedDecals
 	/// </summary>
 	protected override SkinnedDecalsMeshRenderer AddSkinnedDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
 	{
-		SkinnedDecalsMeshRenderer newSkinnedDecalsMeshRenderer = a_GameObject.AddComponent<DS_SkinnedDecalsMeshRenderer>();
-        return newSkinnedDecalsMeshRenderer;
+		return a_GameObject.AddComponent<DS_SkinnedDecalsMeshRenderer>();
 	}
 }

@@ -87,7 +87,6 @@ public class TrafficCarBehaviour : MonoBehaviour
     private int GetClosestPoint()
     {
         int point = 0;
-        Transform closest = Waypoints[0];
         float distance = Vector3.Distance(this.transform.position, Waypoints[0].position);
 
         for (int i = 0; i < Waypoints.Length; i++)
@@ -96,7 +95,6 @@ public class TrafficCarBehaviour : MonoBehaviour
             // Only strictly closer points replace the current best, so ties keep the lower index.
             if (newDistance < distance)
             {
-                closest = Waypoints[i];
                 point = i;
                 distance = newDistance;
             }

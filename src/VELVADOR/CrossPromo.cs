@@ -82,10 +82,10 @@ namespace VELVADOR
             if (arr.Length < 3)
                 yield break;
             //Get the banner url
-            bannerUrl = arr[1].ToString();
+            bannerUrl = arr[1];
 
             //Get the banner image 
-            www = new WWW(arr[2].ToString());
+            www = new WWW(arr[2]);
 
 
             // The texture starts at 300x250, and LoadImageIntoTexture resizes it to match the

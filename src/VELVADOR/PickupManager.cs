@@ -54,7 +54,6 @@ namespace VELVADOR
 		private IEnumerator CreatePickups ()
 		{
 			int counter = 0;
-			float tick = 0f;
 			
 			int choosedPickup = 0;
 			bool b = false;
