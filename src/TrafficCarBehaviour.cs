@@ -61,12 +61,12 @@ public class TrafficCarBehaviour : MonoBehaviour
 
     private void Drive()
     {
-        Vector3 playerPos = Waypoints[currentWaypoint].position;
+        Vector3 waypointPos = Waypoints[currentWaypoint].position;
         // Target height is flattened to the car's own, so only horizontal distance counts toward
         // reaching it.
-        playerPos.y = this.transform.position.y;
+        waypointPos.y = this.transform.position.y;
 
-        Vector3 direction = playerPos - this.transform.position;
+        Vector3 direction = waypointPos - this.transform.position;
 
         // Within 0.5 units counts as reached. The car moves on to the next waypoint without moving
         // this frame.
@@ -76,7 +76,7 @@ public class TrafficCarBehaviour : MonoBehaviour
         }
         else
         {
-            Quaternion desiredRot = Quaternion.LookRotation(playerPos - this.transform.position);
+            Quaternion desiredRot = Quaternion.LookRotation(waypointPos - this.transform.position);
             this.transform.rotation = Quaternion.Slerp(this.transform.rotation, desiredRot, Time.deltaTime);
             // Speed is re-rolled every frame, between driveSpeed and driveSpeed +
             // driveSpeedOffset. For example, 4 and 2 give 4 to 6 units per second.
