@@ -1,4 +1,4 @@
-// The start: does the engine's part through the engine stand-in's host surface. It builds the scenes as the editor
+// A run of the game: does the engine's part through the engine stand-in's host surface. It builds the scenes as the editor
 // would have (blank placeholders for the art), runs the frames, clicks Quick race and plays the race's physics; the
 // game's own classes do the rest. Game logs go to standard error, what the game shows to standard output.
 using System;
